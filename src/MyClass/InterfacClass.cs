@@ -6,9 +6,6 @@ using ZnCommon.ZnClass;
 using ZnCommon.MyDataConnection;
 using ZnDatabaseConnection.ZnPub;
 using Ipublic.Iclass;
-using ZnybInterface.Iclass;
-using Iguojia.Iclass;
-using Ipublic;
 using AldaZo.Model;
 
 namespace AldaZo.MyClass
@@ -106,11 +103,12 @@ namespace AldaZo.MyClass
             // for null before indexing.
             try
             {
-                // init() runs first so the component is logged in before any service is called.
-                // Run("init") itself comes back here while _isInit is still false. That second
-                // init call reaches Run again with the same flag, so the loop is broken only by
-                // whatever the component does. Changing this order needs care.
-                init();
+                // init() runs first so the component is logged in before any service is called;
+                // the init service itself does not log in again.
+                if (serviceName != "init")
+                {
+                    init();
+                }
                 // The component keeps one set of variables shared by every call. They are reset
                 // here so inputs from a previous service do not carry over into this one.
                 _sei.resetvar();
@@ -161,9 +159,7 @@ namespace AldaZo.MyClass
                         foreach (string key in keys)
                         {
                             // Any type text other than the three names is skipped, and its value
-                            // is left as it was. For example, settle_mz asks for brjsrq as
-                            // "datetime", which is not ParaLb.pDateTime's name, so that key keeps
-                            // the text "datetime".
+                            // is left as it was.
                             if (string.IsNullOrEmpty(outtParas[key]) || outtParas[key] == ParaLb.pString.ToString())
                             {
 
@@ -639,7 +635,7 @@ namespace AldaZo.MyClass
                 { "yltcdjh",  ""},
                 {  "tjrylb",  ""},
                 {  "fph",  ""},
-                { "brjsrq", "datetime"},
+                { "brjsrq", ParaLb.pDateTime.ToString()},
                 {"zje", ParaLb.pDecimal.ToString()},
                 {  "fprylb",  ""},
                 {"tczf", ParaLb.pDecimal.ToString()},
