@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# ./run.sh test   install what is missing, start MariaDB, load the schema, build and run the tests
+# ./run.sh test   install what is missing, start MariaDB, load the schema and sample rows, build and run the tests
 # ./run.sh start  the same set-up, then the insurance platform stand-in and the host example
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -12,12 +12,11 @@ if [ -n "$missing" ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $missing >/dev/null
 fi
 mysqladmin ping >/dev/null 2>&1 || service mariadb start >/dev/null
+mysql < src/db/aldazo.sql
 case "${1:-}" in
   test)
-    mysql < src/db/aldazo.sql
     xvfb-run -a dotnet test tests ;;
   start)
-    mysql -e "use aldazo" 2>/dev/null || mysql < src/db/aldazo.sql
     dotnet build -v q stubs/Platform && dotnet build -v q example/Host
     port=$(sed -n 's|^url=.*:\([0-9]*\)/.*|\1|p' src/ZnIgdjm.ini)
     mono stubs/Platform/bin/Debug/net48/Platform.exe "$port" &
