@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using AldaZo.Model;
 using AldaZo.MyClass;
@@ -26,10 +27,13 @@ namespace AldaZo.Tests
             Assert.False(InterfacClass._isInit);
             Assert.Contains("操作员编号或密码错误", shown[0]);
 
+            var logFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZnLog.txt");
+            int logged = File.ReadAllText(logFile).Length;
             InterfacClass._jbrPass = null;
             Assert.NotNull(InterfacClass.read_card());
             Assert.True(InterfacClass._isInit);
-            var log = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZnLog.txt"));
+            var log = File.ReadAllText(logFile);
+            Assert.Single(Regex.Matches(log.Substring(logged), "】：init"));
             Assert.Contains("pwd:'******'", log);
             Assert.DoesNotContain("123456", log);
             Assert.DoesNotContain("wrong", log);

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using AldaZo.MyClass;
 using Iguojia.Jxc;
+using MySqlConnector;
 using Xunit;
 using ZnybInterface.MainFrm;
 
@@ -60,7 +61,7 @@ namespace AldaZo.Tests
 
         static decimal Ratio(string item)
         {
-            return (decimal)Helpers.Sql.GetDataTableSql($"select yp_bxbl from yp_ypxxb where yp_xmbm='{item}'", "yp_ypxxb").Rows[0][0];
+            return (decimal)Helpers.Sql.GetDataTableSql("select yp_bxbl from yp_ypxxb where yp_xmbm=@item", "yp_ypxxb", new MySqlParameter("@item", item)).Rows[0][0];
         }
 
         [Fact]

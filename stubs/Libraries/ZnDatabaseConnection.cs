@@ -16,7 +16,7 @@ namespace ZnDatabaseConnection
         /// <summary>
         /// The connection string is the setting ConnectionString in ZnDatabase.ini beside the program.
         /// </summary>
-        static string ConnectionString => DataPublic._znrw.IniReadN("ZnDatabase.ini", "ConnectionString", "");
+        static readonly string ConnectionString = DataPublic._znrw.IniReadN("ZnDatabase.ini", "ConnectionString", "");
 
         public DataTable GetDataTableSql(string sql, string tableName, params MySqlParameter[] parameters)
         {
