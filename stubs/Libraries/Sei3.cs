@@ -105,8 +105,7 @@ namespace sei3
                     double zje = Math.Round(_visitLines.Sum(l => l.Item1), 2);
                     double zf = Math.Round(_visitLines.Sum(l => l.Item1 * l.Item2), 2);
                     double zh = Math.Min(zf, (double)_visitPerson["ye"]);
-                    var jshid = Settle(_visitPerson, zh);
-                    _out["jshid"] = jshid;
+                    _out["jshid"] = Settle(_visitPerson, zh);
                     _out["zje"] = zje;
                     _out["brfdje"] = zf;
                     _out["ybfdje"] = _out["tczf"] = Math.Round(zje - zf, 2);
@@ -121,7 +120,7 @@ namespace sei3
                 case "destroy_mz":
                 case "destroy_snyd_zhsk":
                     var s = Settlement(In("jshid"));
-                    s.Item1["ye"] = (double)s.Item1["ye"] + s.Item2;
+                    s.Item1["ye"] = Math.Round((double)s.Item1["ye"] + s.Item2, 2);
                     _settled.Remove(In("jshid"));
                     _out["jshid"] = In("jshid");
                     break;
