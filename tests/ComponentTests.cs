@@ -130,12 +130,17 @@ namespace AldaZo.Tests
         }
 
         [Fact]
-        public void Run_gives_minus_99_and_no_dictionary_when_an_output_cannot_be_read()
+        public void Run_gives_no_dictionary_when_an_output_cannot_be_read_or_the_component_throws()
         {
             var run = typeof(InterfacClass).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
             var outputs = new Dictionary<string, string> { { "zfbl", "" }, { "nosuch", "" } };
             var args = new object[] { "get_zfbl", new List<SeiInParaModel> { new SeiInParaModel("yyxmbm", "XA01AAA001") }, outputs };
             Assert.Equal(-99, run.Invoke(null, args));
+            Assert.Null(args[2]);
+
+            // The component throws on an input without a name.
+            args = new object[] { "get_zfbl", new List<SeiInParaModel> { new SeiInParaModel(null, "XA01AAA001") }, new Dictionary<string, string> { { "zfbl", "" } } };
+            Assert.Equal(-82206289, run.Invoke(null, args));
             Assert.Null(args[2]);
         }
     }

@@ -29,8 +29,8 @@ namespace AldaZo.Tests
             Assert.Equal(32, signNo.Length);
 
             Assert.True(InterfacClassNew.Qt());
-            string refused = "";
-            var shown = Helpers.Answer(() => refused = InterfacClassNew.DownDict(), DialogResult.OK);
+            DataQryxxOut refused = new DataQryxxOut();
+            var shown = Helpers.Answer(() => refused = InterfacClassNew.QueryRyxx("02", "370502199001010011", "张三", "11", out _), DialogResult.OK);
             Assert.Null(refused);
             Assert.Contains("签到编号无效", shown[0]);
 

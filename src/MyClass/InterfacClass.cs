@@ -217,7 +217,8 @@ namespace AldaZo.MyClass
             {
 
                 // Any exception, including one from init or reading a value, returns this fixed
-                // code. The only thing a caller can rely on is that it is not 0.
+                // code with a null dictionary, as every other failure does.
+                outtParas = null;
                 return -82206289;
             }
             finally

@@ -278,9 +278,8 @@ namespace AldaZo.MyClass
         public static string DownDict()
         {
             var datain = new { data = new { } };
-            // 1961 goes through Run without the file flag, so the reply is parsed as JSON and
-            // nothing is written to _downFilePath.
-            if (Run("1961", datain, out var outjson, out var msg))
+            // 1961 goes through Run with the file flag, so the reply is saved to _downFilePath.
+            if (Run("1961", datain, out var outjson, out var msg, true))
             {
                 //下载字典
                 return msg;

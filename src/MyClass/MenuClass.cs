@@ -97,8 +97,8 @@ namespace AldaZo.MyClass
         }
 
         /// <summary>
-        /// Holds the most recently opened mapping form; the Bby handler reads its current row, so
-        /// it must be set before that button can fire.
+        /// Holds the most recently opened mapping form while its button is set up; the Bby handler
+        /// reads the current row of the form whose button was pressed.
         /// </summary>
         private static ZnybInterface.MainFrm.FrmYbsfxmdm _frmYbsfxmdm;
         private static void B医保收费项目对码_Click(object sender, EventArgs e)
@@ -121,7 +121,7 @@ namespace AldaZo.MyClass
             // update runs only on OK.
             if (!ZnGeneral.JbMess("更新所有行的自付比例吗？\r\n\r\n注：“确定”：更新　“取消”：查询当前行自付比例", "yesno"))
             {
-                var rowView = _frmYbsfxmdm._drvYpxxb;
+                var rowView = ((ZnybInterface.MainFrm.FrmYbsfxmdm)((Control)sender).FindForm())._drvYpxxb;
                 MyFrm.FrmQueryZfbl frm = new MyFrm.FrmQueryZfbl($"{rowView["yp_mc"]}：{rowView["yp_gg"]}：{rowView["yp_dwx"]}", rowView["yp_ypbm"].ToString());
                 frm.ShowDialog();
                 frm.Dispose();
