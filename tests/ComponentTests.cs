@@ -12,7 +12,7 @@ using Xunit;
 namespace AldaZo.Tests
 {
     /// <summary>
-    /// InterfacClass's public calls on the sei3 stand-in (J14 to J20) and the branches of its Run.
+    /// InterfacClass's public calls on the sei3 stand-in and the branches of its Run.
     /// </summary>
     public class ComponentTests
     {

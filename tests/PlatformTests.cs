@@ -13,7 +13,7 @@ using Xunit;
 namespace AldaZo.Tests
 {
     /// <summary>
-    /// InterfacClassNew's public calls on the insurance platform stand-in (J10 to J13) and the
+    /// InterfacClassNew's public calls on the insurance platform stand-in and the
     /// error paths of its Run.
     /// </summary>
     public class PlatformTests

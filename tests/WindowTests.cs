@@ -10,7 +10,7 @@ using ZnybInterface.MainFrm;
 namespace AldaZo.Tests
 {
     /// <summary>
-    /// The windows the menu opens: the seven stock uploads (J2 to J8) and 医保收费项目对码 (J9).
+    /// The windows the menu opens: the seven stock uploads and 医保收费项目对码.
     /// </summary>
     public class WindowTests
     {
