@@ -239,7 +239,7 @@ namespace AldaZo.MyClass
                         }
                         // The login password sent to init is masked as "******". Every other
                         // input, including personal IDs, is logged exactly as given.
-                        values += string.Format("{0}:'{1}'", item.name, item.name == "pwd" ? (object)"******" : item.value);
+                        values += string.Format("{0}:'{1}'", item.name, item.name == "pwd" ? "******" : item.value);
                     }
                     sb.AppendLine(string.Format("【入参】：{{{0}}}", values));
                 }
