@@ -187,9 +187,9 @@ namespace AldaZo.MyClass
 
                 // Sign-in (9001) goes out with an empty sign number. Every other transaction reads
                 // _sign_no and so may trigger a sign-in first.
-                var info1 = new InData(info, insuplc_admdvs, info== "9001" ? "" : _sign_no, inData);
-                msgid = info1.msgid;
-                var injson = info1.ToJson();
+                var request = new InData(info, insuplc_admdvs, info== "9001" ? "" : _sign_no, inData);
+                msgid = request.msgid;
+                var injson = request.ToJson();
 
                 string outdata = "";
 
@@ -264,10 +264,10 @@ namespace AldaZo.MyClass
         /// </summary>
         public static DataQryxxOut QueryRyxx(string mdtrt_cert_type, string mdtrt_cert_no, string psn_name, string med_type, out string outstring)
         {
-            var in3201 = new { mdtrt_cert_type = mdtrt_cert_type, mdtrt_cert_no = mdtrt_cert_no, psn_name = psn_name, med_type = med_type, card_sn = "" };
+            var in1160 = new { mdtrt_cert_type = mdtrt_cert_type, mdtrt_cert_no = mdtrt_cert_no, psn_name = psn_name, med_type = med_type, card_sn = "" };
             var datain = new
                          {
-                             data = in3201
+                             data = in1160
                          };
             if (Run("1160", datain, out var outjson, out outstring))
             {
