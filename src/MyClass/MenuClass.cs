@@ -137,17 +137,17 @@ namespace AldaZo.MyClass
             foreach (System.Data.DataRow dr in dt.Rows)
             {
                 // Items for which the service returns null are left unchanged.
-                var model = InterfacClass.get_zfbl(ZnGeneral.GetValueString(dr["yp_ypbm"]).Trim(), out string msg);
-                if (model != null)
+                var models = InterfacClass.get_zfbl(ZnGeneral.GetValueString(dr["yp_ypbm"]).Trim(), out string msg);
+                if (models != null)
                 {
                     // An empty result leaves zero, and cancelling the choice dialog also leaves
                     // zero, which is then written if it differs.
                     decimal zfbl = 0;
-                    if (model.Count == 1)
-                        zfbl = model[0].zfbl;
-                    else if (model.Count > 1)
+                    if (models.Count == 1)
+                        zfbl = models[0].zfbl;
+                    else if (models.Count > 1)
                     {
-                        MyFrm.FrmZfbl frmZfbl = new MyFrm.FrmZfbl($"{dr["yp_mc"]}：{dr["yp_gg"]}：{dr["yp_dwx"]}", model);
+                        MyFrm.FrmZfbl frmZfbl = new MyFrm.FrmZfbl($"{dr["yp_mc"]}：{dr["yp_gg"]}：{dr["yp_dwx"]}", models);
                         if (frmZfbl.ShowDialog() == DialogResult.OK)
                         {
                             zfbl = frmZfbl._model.zfbl;
