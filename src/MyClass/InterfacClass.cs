@@ -32,9 +32,9 @@ namespace AldaZo.MyClass
                     jgBm = DataPublic._znrw.IniReadN("ZnIgdjm.ini", "jgBm", "");
                 }
 
-                return InterfacClass.jgBm;
+                return jgBm;
             }
-            set { InterfacClass.jgBm = value; }
+            set { jgBm = value; }
         }
         /// <summary>
         /// 医院编码
@@ -48,9 +48,9 @@ namespace AldaZo.MyClass
                     yybm = DataPublic._znrw.IniReadN("ZnIgdjm.ini", "yyBm", "");
                 }
 
-                return InterfacClass.yybm;
+                return yybm;
             }
-            set { InterfacClass.yybm = value; }
+            set { yybm = value; }
         }
         /// <summary>
         /// jbrBm
@@ -62,8 +62,8 @@ namespace AldaZo.MyClass
                 {
                     jbrBm = DataPublic._znrw.IniReadN("ZnIgdjm.ini", "jbrBm", "");
                 }
-                return InterfacClass.jbrBm; }
-            set { InterfacClass.jbrBm = value; }
+                return jbrBm; }
+            set { jbrBm = value; }
         }
         /// <summary>
         /// jbrPass
@@ -76,9 +76,9 @@ namespace AldaZo.MyClass
                 {
                     jbrPass = DataPublic._znrw.IniReadN("ZnIgdjm.ini", "jbrPass", "");
                 }
-                return InterfacClass.jbrPass;
+                return jbrPass;
             }
-            set { InterfacClass.jbrPass = value; }
+            set { jbrPass = value; }
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace AldaZo.MyClass
             };
 
             Dictionary<string, string> outtParas = null;
-            int ret = InterfacClass.Run("init", inParas, ref outtParas);
+            int ret = Run("init", inParas, ref outtParas);
             // -800 means the client component has been upgraded but the server has not. The user
             // is told to restart, and _isInit stays false.
             if (ret == -800)
@@ -344,7 +344,7 @@ namespace AldaZo.MyClass
             {  "dzsbkpt",  ""},
             };
 
-            InterfacClass.Run("read_card", inParas, ref outtParas);
+            Run("read_card", inParas, ref outtParas);
 
             return outtParas;
         }
@@ -371,7 +371,7 @@ namespace AldaZo.MyClass
            
             };
 
-            InterfacClass.Run("read_card", inParas, ref outtParas);
+            Run("read_card", inParas, ref outtParas);
 
             return outtParas;
         }
@@ -478,7 +478,7 @@ namespace AldaZo.MyClass
             new SeiInParaModel("xm", grxx["xm"]),
             new SeiInParaModel("xb", grxx["xb"]),
             new SeiInParaModel("jbbm", jbbm),
-             new SeiInParaModel(ParaLb.pDateTime, "fyrq", ZnCommon.ZnClass.ZnGeneral.GetDateTimeToString(drCfMain["CF_CFRQ"], 10)),
+             new SeiInParaModel(ParaLb.pDateTime, "fyrq", ZnGeneral.GetDateTimeToString(drCfMain["CF_CFRQ"], 10)),
             new SeiInParaModel("kh", grxx["kh"]),
             new SeiInParaModel("ysbm", ys[0]),
             new SeiInParaModel("mzlx", ""),
@@ -518,7 +518,7 @@ namespace AldaZo.MyClass
                 List<SeiInParaModel> inParas = new List<SeiInParaModel>(){
                  new SeiInParaModel("sbjgbh", _jgBm),
                   new SeiInParaModel("yyxmbm", yyxmbm),
-                  new SeiInParaModel(ParaLb.pDateTime,"rq",ZnCommon.ZnClass.ZnGeneral.GetDateTimeToString(DateTime.Now,19))
+                  new SeiInParaModel(ParaLb.pDateTime,"rq",ZnGeneral.GetDateTimeToString(DateTime.Now,19))
                 };
                 Dictionary<string, string> outtParas = new Dictionary<string, string>(){ 
                     {"zfbl",""}
